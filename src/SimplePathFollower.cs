@@ -179,7 +179,7 @@ public class SimplePathFollower : MonoBehaviour {
 			// of range, so the direction flips and index 2 becomes the target.
 			goingForwards = !goingForwards;
 			ContinuePath();
-		} else if (loopStyle == SimplePath.PathLoopStyle.None) {
+		} else if (loopStyle == SimplePath.PathLoopStyle.NoLoop) {
 			pathPhase = PathPhase.Ended;
 		}
 	}
