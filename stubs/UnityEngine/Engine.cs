@@ -36,10 +36,12 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// One frame: time advances, Start runs for components not yet started, Update for all,
-		/// then the frame's input is released and what was passed to Destroy goes
+		/// One frame: what the host passed to Destroy before it goes first; time advances, Start runs
+		/// for components not yet started, Update for all, then the frame's input is released and what
+		/// was passed to Destroy goes
 		/// </summary>
 		public static void Step(float seconds) {
+			DestroyPending();
 			Time.unscaledDeltaTime = seconds;
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
@@ -130,25 +132,26 @@ namespace UnityEngine {
 			}
 		}
 
+		// Enable and Disable take an object that has just become active or inactive in the hierarchy.
 		static void Enable(GameObject obj) {
-			if (obj.activeSelf) {
-				foreach (Component component in obj.components.ToArray()) {
-					Wake(component);
-				}
-				foreach (Transform child in obj.transform) {
+			foreach (Component component in obj.components.ToArray()) {
+				Wake(component);
+			}
+			foreach (Transform child in obj.transform) {
+				if (child.gameObject.activeSelf) {
 					Enable(child.gameObject);
 				}
 			}
 		}
 
 		static void Disable(GameObject obj) {
-			if (obj.activeSelf) {
-				foreach (Component component in obj.components.ToArray()) {
-					if (component.awoken) {
-						Send(component, "OnDisable");
-					}
+			foreach (Component component in obj.components.ToArray()) {
+				if (component.awoken) {
+					Send(component, "OnDisable");
 				}
-				foreach (Transform child in obj.transform) {
+			}
+			foreach (Transform child in obj.transform) {
+				if (child.gameObject.activeSelf) {
 					Disable(child.gameObject);
 				}
 			}
