@@ -111,8 +111,7 @@ namespace UnityEngine {
 		}
 
 		static float Degrees(double radians) {
-			double degrees = Math.Round(radians * 180 / Math.PI, 4) % 360;
-			return (float)(degrees < 0 ? degrees + 360 : degrees);
+			return (float)((Math.Round(radians * 180 / Math.PI, 4) % 360 + 360) % 360);
 		}
 
 		static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
