@@ -36,12 +36,17 @@ public class MediaTests : SceneTest {
 		component.gameObject.SendMessage("OnCollisionEnter", new Collision { relativeVelocity = new Vector3(0, speed, 0) });
 	}
 
-	[Fact]
-	public void CollideToCueAudioEventCuesAtAVolumeScaledBySpeed() {
+	CollideToCueAudioEvent BallCueingOnCollision() {
 		CollideToCueAudioEvent cue = new GameObject("Ball").AddComponent<CollideToCueAudioEvent>();
 		cue.audioEvent = this.bounce;
 		cue.minVolume = 0.2f;
 		Steps(1);
+		return cue;
+	}
+
+	[Fact]
+	public void CollideToCueAudioEventCuesAtAVolumeScaledBySpeed() {
+		CollideToCueAudioEvent cue = this.BallCueingOnCollision();
 		Hit(cue, 26);
 		Assert.Equal(0.6f, cue.audioSource.volume, 4);
 		Assert.True(cue.audioSource.isPlaying);
@@ -50,10 +55,7 @@ public class MediaTests : SceneTest {
 
 	[Fact]
 	public void CollisionVolumeRunsFromMinJustAboveMinVelocityToMaxPastMaxVelocity() {
-		CollideToCueAudioEvent cue = new GameObject("Ball").AddComponent<CollideToCueAudioEvent>();
-		cue.audioEvent = this.bounce;
-		cue.minVolume = 0.2f;
-		Steps(1);
+		CollideToCueAudioEvent cue = this.BallCueingOnCollision();
 		Hit(cue, 1);
 		Assert.False(cue.audioSource.isPlaying);
 		Hit(cue, 2.001f);
