@@ -93,7 +93,10 @@ namespace UnityEngine {
 		public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask) {
 			Vector3 min = center - halfExtents;
 			Vector3 max = center + halfExtents;
-			return Colliders(layerMask).Where(c => Enumerable.Range(0, 3).All(axis => c.box.min[axis] <= max[axis] && min[axis] <= c.box.max[axis])).ToArray();
+			return Colliders(layerMask).Where(c => {
+				Bounds box = c.box;
+				return Enumerable.Range(0, 3).All(axis => box.min[axis] <= max[axis] && min[axis] <= box.max[axis]);
+			}).ToArray();
 		}
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) {
