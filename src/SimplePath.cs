@@ -9,8 +9,8 @@ public class SimplePath : MonoBehaviour {
 	public PathLoopStyle loopStyle = PathLoopStyle.LoopBackToStart;
 	public PathPoint[] pathPoints;
 	
-	void Start () {
-		storedPaths.Add(uuid, this);
+	void OnEnable () {
+		storedPaths[uuid] = this;
 	}
 	
 	void OnDisable () {

@@ -176,9 +176,10 @@ public class SimplePathFollower : MonoBehaviour {
 		} else if (loopStyle == SimplePath.PathLoopStyle.PingPong) {
 			// Reversing and then calling ContinuePath again steps to the neighbour on the other
 			// side; e.g. with 4 points, going forward from index 3 gives newIndex 4, which is out
-			// of range, so the direction flips and index 2 becomes the target.
+			// of range, so the direction flips and index 2 becomes the target. A single point has no
+			// neighbour, so the follower stays on it.
 			goingForwards = !goingForwards;
-			ContinuePath();
+			if(path.pathPoints.Length > 1) ContinuePath();
 		} else if (loopStyle == SimplePath.PathLoopStyle.NoLoop) {
 			pathPhase = PathPhase.Ended;
 		}

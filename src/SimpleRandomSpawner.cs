@@ -145,13 +145,13 @@ public class SimpleRandomSpawner : MonoBehaviour {
 			foreach(GameObject spawnedItem in allSpawends) {
 				// Only deactivation returns an item, and this component never deactivates its
 				// spawns, so pooled spawns are reused only once something else switches them off.
-				if(!spawnedItem.activeInHierarchy) {
+				if(spawnedItem == null || !spawnedItem.activeInHierarchy) {
 					deadSpawns.Add(spawnedItem);
 				}
 			}
 			foreach(GameObject deadSpawn in deadSpawns) {
 				allSpawends.Remove(deadSpawn);
-				allInits.Add(deadSpawn);
+				if(deadSpawn != null) allInits.Add(deadSpawn);
 			}
 		}
 	}

@@ -1,6 +1,7 @@
 /*
- * Picks a random lifetime between the min and max seconds in Awake and, once it runs out, destroys
- * this object, or only deactivates it when disableOnTimeout is set.
+ * Picks a random lifetime between the min and max seconds when first enabled, or on each enable with
+ * resetOnAwake, and, once it runs out, destroys this object, or only deactivates it when
+ * disableOnTimeout is set.
  */
 using UnityEngine;
 
@@ -39,9 +40,9 @@ public class TimedDestructer : MonoBehaviour {
 	public bool resetOnAwake = false;
 	
 	/// <summary>
-	/// Sets delay if it's the first start or if we're setup to reset on awake
+	/// Sets delay if it's the first start or if we're setup to reset on awake (each time we're enabled)
 	/// </summary>
-	void Awake () {
+	void OnEnable () {
 		if(resetOnAwake || !started) {
 			// e.g. bounds of 2 and 4 give a lifetime somewhere from 2 to 4 s; equal bounds give a
 			// fixed lifetime.

@@ -1,5 +1,5 @@
 /*
- * Registers this GameObject in the static trackedObjects dictionary under uuid when it starts, and
+ * Registers this GameObject in the static trackedObjects dictionary under uuid when it is enabled, and
  * removes that entry when the component is disabled, so other code can look objects up by id.
  */
 using UnityEngine;
@@ -30,7 +30,7 @@ public class TrackedGameObject : MonoBehaviour {
 	public string dictionaryId;
 	
 	/// <summary>
-	/// The static tracked objects dictionary - all instances of TrackedGameObject add their gameobject on Start mapped to their uuid.
+	/// The static tracked objects dictionary - all instances of TrackedGameObject add their gameobject on enable mapped to their uuid.
 	/// The gameobject is removed from the dictionary when the component is disabled
 	/// </summary>
 	public static Dictionary<string, GameObject> trackedObjects = new Dictionary<string, GameObject>();
@@ -38,9 +38,9 @@ public class TrackedGameObject : MonoBehaviour {
 	void Awake () {
 	}
 	
-	void Start () {
-        // Dictionary.Add throws if another tracked object already holds this uuid; Start runs only
-        // once, so a later re-enable does not add the object back.
+	void OnEnable () {
+        // Dictionary.Add throws if another tracked object already holds this uuid; each re-enable
+        // adds the object back.
         trackedObjects.Add(uuid, this.gameObject);
 	}
 	

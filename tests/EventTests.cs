@@ -51,20 +51,18 @@ public class EventTests : SceneTest {
 
 	[Fact]
 	public void TrackedObjectIsRegisteredByUuidWhileEnabled() {
-		TrackedGameObject tracked = new GameObject("Joey").AddComponent<TrackedGameObject>();
-		tracked.uuid = "npc_joey_110868";
-		Steps(1);
+		TrackedGameObject tracked = Load<TrackedGameObject>(t => t.uuid = "npc_joey_110868");
 		Assert.Same(tracked.gameObject, TrackedGameObject.trackedObjects["npc_joey_110868"]);
 		tracked.gameObject.SetActive(false);
 		Assert.Empty(TrackedGameObject.trackedObjects);
+		tracked.gameObject.SetActive(true);
+		Assert.Same(tracked.gameObject, TrackedGameObject.trackedObjects["npc_joey_110868"]);
 	}
 
 	[Fact]
 	public void DuplicateTrackedUuidLeavesTheFirstRegistered() {
-		TrackedGameObject first = new GameObject("Joey").AddComponent<TrackedGameObject>();
-		TrackedGameObject second = new GameObject("Impostor").AddComponent<TrackedGameObject>();
-		first.uuid = second.uuid = "npc_joey_110868";
-		Steps(1);
+		TrackedGameObject first = Load<TrackedGameObject>(t => t.uuid = "npc_joey_110868");
+		Load<TrackedGameObject>(t => t.uuid = "npc_joey_110868");
 		Assert.Same(first.gameObject, TrackedGameObject.trackedObjects["npc_joey_110868"]);
 	}
 }

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -41,7 +43,7 @@ public class PathTests : SceneTest {
 	}
 
 	[Fact]
-	public void PingPongTurnsAtBothEnds() {
+	public void PingPongTurnsAtBothEndsAndStaysOnASinglePoint() {
 		SimplePathFollower follower = FollowerOnPath(SimplePath.PathLoopStyle.PingPong, 0, 1, 2);
 		Steps(26);
 		Assert.False(follower.goingForwards);
@@ -51,6 +53,15 @@ public class PathTests : SceneTest {
 		Assert.True(follower.goingForwards);
 		Assert.Equal(1, follower.pathIndex);
 		Assert.Equal(0.5f, follower.transform.position.x, 3);
+		// A second path that keeps the default empty name registers without an error.
+		var errors = new StringWriter();
+		TextWriter stderr = Console.Error;
+		Console.SetError(errors);
+		SimplePathFollower single = FollowerOnPath(SimplePath.PathLoopStyle.PingPong, 1);
+		Steps(20);
+		Console.SetError(stderr);
+		Assert.Equal(1, single.transform.position.x, 4);
+		Assert.Empty(errors.ToString());
 	}
 
 	[Fact]
@@ -67,6 +78,11 @@ public class PathTests : SceneTest {
 		Steps(1);
 		Assert.Same(path, follower.path);
 		Assert.Equal(0.1f, follower.transform.position.x, 4);
+		path.gameObject.SetActive(false);
+		path.gameObject.SetActive(true);
+		follower.path = null;
+		Steps(1);
+		Assert.Same(path, follower.path);
 	}
 
 	[Fact]

@@ -162,6 +162,11 @@ public class SpawnTests : SceneTest {
 		Engine.Step(0.5f);
 		Assert.Same(spawn, spawner.container.transform.Cast<Transform>().Single().gameObject);
 		Assert.True(spawn.activeSelf);
+		// A destroyed spawn is dropped rather than pooled, so the next spawn is a live object.
+		Object.Destroy(spawn);
+		Engine.Step(0.5f);
+		Engine.Step(0.5f);
+		Assert.True(spawner.container.transform.Cast<Transform>().Single().gameObject);
 	}
 
 	static SpawnSeries Series(params string[] prefabs) {
@@ -249,12 +254,19 @@ public class SpawnTests : SceneTest {
 		TimedDestructer destructer = Load<TimedDestructer>(d => {
 			d.minSecondsToDestruct = d.maxSecondsToDestruct = 1;
 			d.disableOnTimeout = disableOnTimeout;
+			d.resetOnAwake = true;
 		});
 		Engine.Step(0.5f);
 		Assert.True(destructer.gameObject.activeInHierarchy);
 		Engine.Step(0.5f);
 		Assert.False(destructer.gameObject.activeInHierarchy);
 		Assert.Equal(disableOnTimeout, (bool)destructer.gameObject);
+		if (disableOnTimeout) {
+			// Back from a pool, it gets a new lifetime.
+			destructer.gameObject.SetActive(true);
+			Engine.Step(0.5f);
+			Assert.True(destructer.gameObject.activeInHierarchy);
+		}
 	}
 
 	[Fact]
