@@ -9,7 +9,7 @@ public class ChanceSpawn : MonoBehaviour {
 		if(Random.Range(0.0f, 100.0f) < chanceOfSpawning)
 		{
 			int index = Random.Range(0, possibleSpawns.Length);
-			GameObject result = Instantiate(possibleSpawns[index] as GameObject) as GameObject;
+			GameObject result = Instantiate(possibleSpawns[index]);
 			result.transform.parent = transform.parent;
 			if(autoAlign)
 			{

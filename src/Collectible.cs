@@ -29,7 +29,7 @@ public class Collectible : MonoBehaviour {
 		}
 		collected = true;
 		if (collectionSpawn != null) {
-			GameObject result = Instantiate(collectionSpawn as GameObject) as GameObject;
+			GameObject result = Instantiate(collectionSpawn);
 			result.transform.parent = this.transform.parent;
 			result.transform.position = this.transform.position;
 			result.transform.rotation = this.transform.rotation;			

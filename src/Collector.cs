@@ -7,7 +7,7 @@ public class Collector : MonoBehaviour {
 	void Start()
 	{
 		if (this.stats == null && statCollectionId != string.Empty) {
-			this.stats = StatCollection.collections[statCollectionId] as StatCollection;
+			this.stats = StatCollection.collections[statCollectionId];
 		}
 	}
 	
@@ -26,13 +26,13 @@ public class Collector : MonoBehaviour {
 	}
 	
 	private void attemptCollect (GameObject collidingGameObject) {
-		Collectible c = collidingGameObject.GetComponent<Collectible>() as Collectible;
+		Collectible c = collidingGameObject.GetComponent<Collectible>();
 		if (c != null) {
 			if (this.stats) {
 				var stat = this.stats.getStatObject(c.statName);
 				stat.value += c.value;
 			} else {
-				var stat = StatCollection.collections[c.statCollectionId].getStatObject(c.statName) as ClampedFloatStat;
+				var stat = StatCollection.collections[c.statCollectionId].getStatObject(c.statName);
 				stat.value = stat.value + c.value;
 			}
 			c.Collect();

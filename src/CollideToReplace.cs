@@ -15,7 +15,7 @@ public class CollideToReplace : MonoBehaviour {
 				return;
 			}
 			if (this.blockReciprocation) {
-				CollideToReplace otherCtr = col.gameObject.GetComponent<CollideToReplace>() as CollideToReplace;
+				CollideToReplace otherCtr = col.gameObject.GetComponent<CollideToReplace>();
 				if (otherCtr != null) {
 					otherCtr.isFinished = true;
 				}
@@ -24,7 +24,7 @@ public class CollideToReplace : MonoBehaviour {
 			if (this.spawnAtCollisionPoint) {
 				pos = col.contacts[0].point;
 			}
-			GameObject result = Instantiate(prefabToSpawn) as GameObject;
+			GameObject result = Instantiate(prefabToSpawn);
 			result.transform.position = pos;
 			Destroy(this.gameObject);
 			if (this.eraseOther) {

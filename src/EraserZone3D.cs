@@ -13,7 +13,7 @@ public class EraserZone3D : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Collider[] overlaps = Physics.OverlapBox(this.bounds.center + this.transform.position, this.bounds.extents, Quaternion.identity, (int)filter);
+		Collider[] overlaps = Physics.OverlapBox(this.bounds.center + this.transform.position, this.bounds.extents, Quaternion.identity, filter);
 		foreach (Collider bad in overlaps) {
 			Destroy(bad.gameObject);
 		}

@@ -21,7 +21,7 @@ public class GameManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		BroadcastEvent.AddHandler(this.handleEvent);
-		this.scoreStat = StatCollection.collections["game-stats"].getStatObject("score") as ClampedFloatStat;
+		this.scoreStat = StatCollection.collections["game-stats"].getStatObject("score");
 	}
 	
 	// Update is called once per frame

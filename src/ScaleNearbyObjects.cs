@@ -15,7 +15,7 @@ public class ScaleNearbyObjects : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Collider[] nearby = Physics.OverlapSphere(this.tf.position, this.distance, (int)this.layerMask);
+		Collider[] nearby = Physics.OverlapSphere(this.tf.position, this.distance, this.layerMask);
 		foreach (Collider col in nearby) {
 			col.transform.localScale = Mathf.Lerp(1.0f, this.scaleAmount, Mathf.Clamp01(1.0f - ((col.transform.position - this.tf.position).magnitude - this.falloffStart) / (this.distance - this.falloffStart))) * Vector3.one;
 		}

@@ -91,7 +91,7 @@ public class SimpleRandomSpawner : MonoBehaviour {
 				// initPoolCount instances per prefab are made up front; e.g. 3 prefabs and the
 				// default 50 give 150 inactive objects.
 				for(int i = 0; i < initPoolCount; i++) {
-					currentInit = (GameObject)Instantiate(prefab);
+					currentInit = Instantiate(prefab);
 					currentInit.transform.parent = ct;
 					currentInit.SetActive(false);
 					subList.Add(currentInit);
@@ -196,12 +196,12 @@ public class SimpleRandomSpawner : MonoBehaviour {
 				pool.RemoveAt(selectIndex);
 				select.SetActive(true);
 			} else {
-				select = (GameObject)Instantiate(prefab);
+				select = Instantiate(prefab);
 			}
 			spawnedItems[prefab].Add(select);
 			return select;
 		} else {
-			return (GameObject)Instantiate(prefab);
+			return Instantiate(prefab);
 		}
 	}
 	

@@ -14,7 +14,7 @@ public class SpawnOnDestroy : MonoBehaviour {
 		if(appIsQuitting) {
 			return;
 		}
-		GameObject spawn = (GameObject)Instantiate(prefabToSpawn);
+		GameObject spawn = Instantiate(prefabToSpawn);
 		spawn.transform.position = transform.position;
 		if(matchRotation) {
 			spawn.transform.rotation = transform.rotation;

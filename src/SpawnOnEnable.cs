@@ -12,7 +12,7 @@ public class SpawnOnEnable : MonoBehaviour
     private void OnEnable()
     {
 		if(prefabToSpawn != null) {
-			GameObject spawn = (GameObject)Instantiate(prefabToSpawn);
+			GameObject spawn = Instantiate(prefabToSpawn);
 			spawn.transform.position = transform.position;
 			spawn.transform.rotation = transform.rotation;
 			if(container != null) {

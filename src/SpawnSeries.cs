@@ -162,7 +162,7 @@ public class SpawnSeries : MonoBehaviour {
 	/// Prefab.
 	/// </param>
 	void SpawnPrefab (GameObject prefab) {
-		GameObject spawn = (GameObject)Instantiate(prefab);
+		GameObject spawn = Instantiate(prefab);
 		// Spawns share this object's parent instead of becoming its children, so destroying the
 		// series leaves them in place.
 		spawn.transform.parent = this.transform.parent;

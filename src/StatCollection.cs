@@ -49,7 +49,7 @@ public class StatCollection : MonoBehaviour {
 	/// </summary>
 	void init () {
 		if(didInit == false) {
-			stats = (ClampedFloatStat[])this.GetComponents<ClampedFloatStat>();
+			stats = this.GetComponents<ClampedFloatStat>();
 			statsByName = new Dictionary<string, ClampedFloatStat>();
 			//Fill in statsByName (requires stats reference from the call just before
 			foreach(ClampedFloatStat stat in stats) {

@@ -30,7 +30,7 @@ public class TimedReplace : MonoBehaviour {
 	
 	void replaceMe() {
 		Transform tf = this.transform;
-		GameObject go = (GameObject)Instantiate(prefabToSpawn);
+		GameObject go = Instantiate(prefabToSpawn);
 		go.transform.position = tf.position;
 		go.transform.rotation = tf.rotation;
 		Destroy(gameObject);
