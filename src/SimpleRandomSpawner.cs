@@ -133,16 +133,16 @@ public class SimpleRandomSpawner : MonoBehaviour {
 	/// Clean any inactive spawns for pooling purposes
 	/// </summary>
 	void CleanSpawns () {
-		List<GameObject> allSpawends; //all spawned items in use
+		List<GameObject> allSpawns; //all spawned items in use
 		List<GameObject> deadSpawns = new List<GameObject>(); //all items that are flagged for return to pool
 		List<GameObject> allInits; //all pooled items (currently inactive)
 		// Dead spawns are gathered first and moved afterwards, because removing from a List while
 		// a foreach walks it throws.
 		foreach(KeyValuePair<GameObject, List<GameObject>> pair in spawnedItems) {
-			allSpawends = pair.Value;
+			allSpawns = pair.Value;
 			allInits = pooledItems[pair.Key];
 			deadSpawns.Clear();
-			foreach(GameObject spawnedItem in allSpawends) {
+			foreach(GameObject spawnedItem in allSpawns) {
 				// Only deactivation returns an item, and this component never deactivates its
 				// spawns, so pooled spawns are reused only once something else switches them off.
 				if(spawnedItem == null || !spawnedItem.activeInHierarchy) {
@@ -150,7 +150,7 @@ public class SimpleRandomSpawner : MonoBehaviour {
 				}
 			}
 			foreach(GameObject deadSpawn in deadSpawns) {
-				allSpawends.Remove(deadSpawn);
+				allSpawns.Remove(deadSpawn);
 				if(deadSpawn != null) allInits.Add(deadSpawn);
 			}
 		}
