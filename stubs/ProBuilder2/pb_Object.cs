@@ -27,7 +27,6 @@ public class pb_Object : MonoBehaviour {
 
 namespace ProBuilder2.Common {
 	public enum RefreshMask {
-		All = 0xFF
 	}
 
 	public static class pb_ShapeGenerator {
