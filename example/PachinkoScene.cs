@@ -39,7 +39,7 @@ public class PachinkoScene {
 		path.uuid = "path";
 		path.loopStyle = SimplePath.PathLoopStyle.PingPong;
 		path.pathPoints = new PathPoint[3];
-		for (int i = 0; i < 3; i++) {
+		for (int i = 0; i < path.pathPoints.Length; i++) {
 			path.pathPoints[i] = Child("Point " + i, pathWorld).AddComponent<PathPoint>();
 			path.pathPoints[i].transform.position = new Vector3(i * 4, i % 2 * 3, 0);
 			path.pathPoints[i].waitDuration = 0.5f;
